@@ -1,0 +1,77 @@
+using System;
+using System.Linq;
+using System.Text;
+using System.Security.Cryptography;
+using System.IO;
+
+
+namespace CysaVex
+{
+    internal static class Encryption
+    {
+        static readonly string macaroni = "ENCRYPTION_KEY_PLACEHOLDER";
+
+        public static string Encrypt(string plainText)
+        {
+            var result = Encrypt(plainText, macaroni);
+            return result;
+        }
+
+        public static string Decrypt(string cipherText)
+        {
+            if (string.IsNullOrEmpty(cipherText)) return string.Empty;
+            var result = Decrypt(cipherText, macaroni);
+            return result;
+        }
+
+        static string Encrypt(string data, string password)
+        {
+            return Convert.ToBase64String(Encrypt(Encoding.UTF8.GetBytes(data), password));
+        }
+
+        static byte[] Encrypt(byte[] data, string password)
+        {
+            using (var ms = new MemoryStream())
+            using (var alg = Aes.Create())
+            {
+                alg.Key = new PasswordDeriveBytes(password, null).GetBytes(16);
+                alg.IV = new byte[16];
+
+                using (var cs = new CryptoStream(ms, alg.CreateEncryptor(), CryptoStreamMode.Write))
+                    cs.Write(data, 0, data.Length);
+                return ms.ToArray();
+            }
+        }
+
+        static string Decrypt(string data, string password)
+        {
+            return (new StreamReader(InternalDecrypt(Convert.FromBase64String(data), password))).ReadToEnd();
+        }
+
+        public static string DecryptFromByteArray(byte[] bytes)
+        {
+            return (new StreamReader(InternalDecrypt(bytes, macaroni))).ReadToEnd();
+        }
+
+        static CryptoStream InternalDecrypt(byte[] data, string password)
+        {
+            var ms = new MemoryStream(data);
+            var alg = Aes.Create();
+            var key = new PasswordDeriveBytes(password, null);
+            var iv = new byte[16];
+
+            alg.IV = iv;
+            alg.Key = key.GetBytes(16);
+
+            CryptoStream cs = new CryptoStream(ms, alg.CreateDecryptor(), CryptoStreamMode.Read);
+            return cs;
+        }
+
+        public static string EncryptToStringByteArray(string password)
+        {
+            var bytes = Encrypt(Encoding.UTF8.GetBytes(password), macaroni);
+            var stringBytes = BitConverter.ToString(bytes).Replace("-", "");
+            return stringBytes;
+        }
+    }
+}

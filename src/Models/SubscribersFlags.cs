@@ -1,0 +1,10 @@
+namespace CysaVex.Models
+{
+    /// <summary>
+    /// Holds a single subscription flag.
+    /// </summary>
+    public class SubscribersFlags
+    {
+        public bool isSubscribeToRegistoringWorker;
+    }
+}

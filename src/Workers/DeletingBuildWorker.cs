@@ -1,0 +1,69 @@
+using System;
+using System.Threading;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
+using System.Windows;
+using CysaVex.Models;
+using CysaVex.ADD_Tabs;
+using CysaVex.Views;
+
+namespace CysaVex.Workers
+{
+    public class DeletingBuildWorker: Worker
+    {
+        buildTypes build;
+        string stateParams;
+        int itemIndex;
+        int Step;
+        public override void StartWork()
+        {
+            //the uninstall is given 5 minutes
+            timer = new Timer((o) =>
+            {
+                isTimerExpire = true;
+            }, null, 5 * 60 * 1000, Timeout.Infinite);
+
+            //1. sending command
+            var wmic = string.Format("cmd.exe!!!/c {0} /S", build.UninstPath);
+            int operationID = objHost.SendCommand(compID, 2, wmic);
+            SetPluginState(new PluginState(compID, StateOfPlugin.DeleteIsComplete, ++Step, "Delete command has been sent!", null, stateParams));
+
+            //2. waiting for the result
+            CommandInfo result = new CommandInfo() { Status = CommandStatus.WaitingToSend };
+            while (result.Status != CommandStatus.Success && result.Status != CommandStatus.Error)
+            {
+                result = repo.GetCommandStatusAndOutPut(operationID);
+            }
+            if (result.Status == CommandStatus.Error)
+            {
+                SetPluginState(new PluginState(compID, StateOfPlugin.DeleteIsComplete, ++Step, null, "Delete command has failed! Try again later!", stateParams));
+                timer.Dispose();
+                return;
+            }
+            //3. the command has been successfully executed
+            SetPluginState(new PluginState(compID, StateOfPlugin.DeleteIsComplete, ++Step, "Delete command has been executed!", null, stateParams));
+
+            //4. waiting until the backup service is gone
+
+            int servID = 0;
+            while (servID >= 0 && isTimerExpire != true)
+            {
+                servID = repo.GetServiceIdByFullName(compID, build.UninstPath.Replace("\"",""));
+            }
+
+            if (isTimerExpire)
+            {
+                SetPluginState(new PluginState(compID, StateOfPlugin.DeleteIsComplete, ++Step, null, "Uninstalling took more than 5 minutes! Please check later!", stateParams));
+                timer.Dispose();
+                return;
+            }
+            
+            //5. Deleting build information (build = novalue).
+            buildTypes delbuild = new buildTypes(buildTypes.buildTypeEnum.novalue);
+            repo.SetBuildForComputer(compID, delbuild);
+
+            SetPluginState(new PluginState(compID, StateOfPlugin.DeleteIsComplete, ++Step, "Backup agent has been successfully uninstalled", null, stateParams));
+            timer.Dispose();
+        }
+    }
+}
