@@ -1,4 +1,3 @@
-using LabTech.Data;
 
 
 namespace CysaVex
@@ -8,6 +7,7 @@ namespace CysaVex
         public static readonly int mVersion = 1;
         public static readonly string mAuthor = "Jane Doe";
         public static readonly string PluginName = "Managed Backup";
-        public static readonly string EndPoint = "https://backups.example/v2.0/";
+        // CYSAVEX_ENDPOINT, when set, points the plug-in at another address of the backup service.
+        public static readonly string EndPoint = System.Environment.GetEnvironmentVariable("CYSAVEX_ENDPOINT") ?? "https://backups.example/v2.0/";
     }
 }

@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using System.Security.Cryptography;
-using LabTech.DataEngine;
 using LabTech.Interfaces;
 
 

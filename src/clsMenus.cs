@@ -1,6 +1,4 @@
-using LabTech.DataEngine;
 using LabTech.Interfaces;
-using LabTech.Library;
 using System;
 using System.Windows.Forms;
 

@@ -1,6 +1,4 @@
 using System.Collections;
-using LabTech.DataEngine;
-using LabTech.Library;
 using LabTech.Interfaces;
 
 

@@ -355,6 +355,7 @@ namespace CysaVex.ADD_Tabs
                     this.Controls.Add(uc_installed);
 
                     break;
+                case StateOfPlugin.DeleteIsComplete:
                 case StateOfPlugin.ProcessUninstall:
                     if (this.Controls.Count > 0)
                         this.Controls.Clear();
@@ -594,13 +595,6 @@ namespace CysaVex.ADD_Tabs
             }
         }
 
-        /// <summary>
-        /// метод для обработки костыля при нажатии на кнопку с хлама
-        /// </summary>
-        private void OnDeleteButtonClick(object sender , ListViewColumnMouseEventArgs e)
-        {
-        }
-
         private void OnDeletingBuildWorkerDone(object sender,DeletingBuildArgs e)
         {
 
@@ -619,7 +613,9 @@ namespace CysaVex.ADD_Tabs
                 (o) =>
                 {
                     
-                    // The current step is kept so only the error text changes.
+                    // Only a fetch still under way after a minute is marked as failed; the current
+                    // step is kept so only the error text changes.
+                    if (_plugin_state.state != StateOfPlugin.ProcessGetAvailableBuilds) return;
                     PluginState = new PluginState(mComputerID, StateOfPlugin.ProcessGetAvailableBuilds, _plugin_state.step, null, "Server is not available.", null);
                     uc_processFetchAvailableBuilds.setState(PluginState);
                 }, null, 60000, -1);

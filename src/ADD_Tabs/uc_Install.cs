@@ -5,13 +5,8 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 using CysaVex.RESTApi;
-using LabTech.Controls;
-using LabTech.Data;
-using LabTech.Extensibility;
-using LabTech.Drawing;
 using LabTech.Scripting;
 using LabTech.Interfaces;
-using CysaVex.Constants;
 using CysaVex.Workers;
 using System.Threading.Tasks;
 

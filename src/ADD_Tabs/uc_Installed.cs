@@ -1,15 +1,10 @@
 using System;
 using CysaVex.Models;
 using System.Windows.Forms;
-using LabTech.Controls;
-using LabTech.Data;
-using LabTech.Extensibility;
 using LabTech.Scripting;
 using System.Web.UI.DataVisualization.Charting;
-using LabTech.Drawing;
 using LabTech.Interfaces;
 using CysaVex.Workers;
-using CysaVex.Constants;
 
 namespace CysaVex.ADD_Tabs
 {

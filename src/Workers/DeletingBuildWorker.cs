@@ -5,7 +5,6 @@ using Newtonsoft.Json.Linq;
 using System.Windows;
 using CysaVex.Models;
 using CysaVex.ADD_Tabs;
-using CysaVex.Views;
 
 namespace CysaVex.Workers
 {
@@ -15,6 +14,12 @@ namespace CysaVex.Workers
         string stateParams;
         int itemIndex;
         int Step;
+        public DeletingBuildWorker(Repository repo, ObjHostWrapper objHost, int compID, buildTypes build) :
+            base(compID, repo, objHost)
+        {
+            this.build = build;
+            this.stateParams = string.Format("buildEdition={0} version={1}", (int)build.innerType, build.Version);
+        }
         public override void StartWork()
         {
             //the uninstall is given 5 minutes
@@ -26,7 +31,7 @@ namespace CysaVex.Workers
             //1. sending command
             var wmic = string.Format("cmd.exe!!!/c {0} /S", build.UninstPath);
             int operationID = objHost.SendCommand(compID, 2, wmic);
-            SetPluginState(new PluginState(compID, StateOfPlugin.DeleteIsComplete, ++Step, "Delete command has been sent!", null, stateParams));
+            SetPluginState(new PluginState(compID, StateOfPlugin.ProcessUninstall, ++Step, "Delete command has been sent!", null, stateParams));
 
             //2. waiting for the result
             CommandInfo result = new CommandInfo() { Status = CommandStatus.WaitingToSend };
@@ -41,7 +46,7 @@ namespace CysaVex.Workers
                 return;
             }
             //3. the command has been successfully executed
-            SetPluginState(new PluginState(compID, StateOfPlugin.DeleteIsComplete, ++Step, "Delete command has been executed!", null, stateParams));
+            SetPluginState(new PluginState(compID, StateOfPlugin.ProcessUninstall, ++Step, "Delete command has been executed!", null, stateParams));
 
             //4. waiting until the backup service is gone
 

@@ -4,13 +4,16 @@ using System.Linq;
 using CysaVex.RESTApi;
 using CysaVex.Models;
 using System.Windows;
-using CysaVex.Views;
 
 namespace CysaVex.Workers
 {
     public class GettingBuildsWorker : Worker
     {
         int Step = 0;
+        public GettingBuildsWorker(int compID, MBSClient client, OwnerInfo ownerInfo, Repository repo) :
+            base(compID, repo, client: client, ownerInfo: ownerInfo)
+        {
+        }
         public override void StartWork()
         {
             try

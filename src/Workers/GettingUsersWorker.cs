@@ -10,6 +10,10 @@ namespace CysaVex.Workers
     public class GettingUsersWorker : Worker
     {
         int Step = 0;
+        public GettingUsersWorker(int compID, MBSClient client, OwnerInfo ownerInfo, Repository repo) :
+            base(compID, repo, client: client, ownerInfo: ownerInfo)
+        {
+        }
         public override void StartWork()
         {
             try

@@ -67,19 +67,21 @@ namespace CysaVex.Workers
                 SetPluginState(new PluginState(compID, StateOfPlugin.ProcessInstalled, Step, "The command fetching the list of installed build has been sent."));
 
                 List<buildTypes> installedInfo = new List<buildTypes>();
-                // Counts down once per finished command. A command that is finished is read again
-                // on every later pass, so with more than one service the counter can pass zero and
-                // never equal it.
+                // Counts down once per finished command; a finished command is not read again, so
+                // the loop ends when the last service has answered.
                 int decCounter = CbbPathDictWithServiceID.Count;
+                HashSet<int> finishedCommands = new HashSet<int>();
                 while (decCounter != 0 && !token.IsCancellationRequested)
                 {
                     foreach (KeyValuePair<int, string> pair in CbbPathDictWithServiceID)
                     {
+                        if (finishedCommands.Contains(pair.Key)) continue;
                         CommandInfo comInfo = repo.GetCommandStatusAndOutPut(pair.Key);
                         if (comInfo != null)
                         {
                             if (comInfo.Status == CommandStatus.Success || comInfo.Status == CommandStatus.Error)
                             {
+                                finishedCommands.Add(pair.Key);
                                 --decCounter;
                                 // Output of a failed command is discarded so it is recorded as
                                 // "Unknown" rather than parsed.

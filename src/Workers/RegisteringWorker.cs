@@ -14,6 +14,13 @@ namespace CysaVex.Workers
         private string ApiPassword;
         private int Step;
         private int CompID;
+        public RegisteringWorker(string apiLogin, string apiPassword, int compID, Repository repo, MBSClient client, bool isGeneral = false) :
+            base(compID, repo, client: client, isGeneral: isGeneral)
+        {
+            this.ApiLogin = apiLogin;
+            this.ApiPassword = apiPassword;
+            this.CompID = compID;
+        }
         public override void StartWork()
         {
             try

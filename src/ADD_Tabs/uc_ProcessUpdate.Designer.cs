@@ -1,0 +1,29 @@
+namespace CysaVex.ADD_Tabs
+{
+    partial class uc_ProcessUpdate
+    {
+        private System.ComponentModel.IContainer components = null;
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing && (components != null))
+            {
+                components.Dispose();
+            }
+            base.Dispose(disposing);
+        }
+
+        private void InitializeComponent()
+        {
+            this.SuspendLayout();
+            // 
+            // uc_ProcessUpdate
+            // 
+            this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
+            this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
+            this.Name = "uc_ProcessUpdate";
+            this.Size = new System.Drawing.Size(550, 350);
+            this.ResumeLayout(false);
+        }
+    }
+}
