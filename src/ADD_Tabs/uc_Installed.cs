@@ -46,11 +46,12 @@ namespace CysaVex.ADD_Tabs
 
         private void btnUninstall_Click(object sender, EventArgs e)
         {
-            // The delete worker starts before the view switches; the detail records the edition as
-            // its enum number and the version.
-            parent.StartDeletingBuildWorker(build);
+            // The state is stored before the delete worker starts, so it cannot overwrite the
+            // worker's first step, and the worker starts before the view switches; the detail
+            // records the edition as its enum number and the version.
             parent.PluginState = new PluginState(parent.mComputerID, StateOfPlugin.ProcessUninstall, 0, null, null, 
                 String.Format("buildEdition={0} version={1}", (int)build.innerType, build.Version));
+            parent.StartDeletingBuildWorker(build);
             parent.switchModOfPlugin();
         }
     }

@@ -54,7 +54,7 @@ namespace ControlCenter
             {
                 permissions.Initialize(Host);
                 Hashtable set = permissions.GetPermissionSet(1, true, "");
-                Host.LogMessage("Permission set of " + permissions.Name + ": " + (set == null ? "none" :
+                Host.LogMessage("Permission set of " + permissions.Name + ": " + (set == null || set.Count == 0 ? "empty" :
                     string.Join(", ", set.Cast<DictionaryEntry>().Select(e => e.Key + "=" + e.Value).OrderBy(s => s))));
             }
             foreach (IMenu menu in Menus) menu.Initialize(Host);

@@ -89,7 +89,7 @@ namespace CysaVex.Tests
         {
             int id = 0;
             Ui.WaitFor(() => (id = Convert.ToInt32(Host.Scalar("SELECT COALESCE(MAX(CmdID), 0) FROM commands WHERE Command = @c AND Parameters LIKE @p",
-                "@c", command, "@p", "%" + parametersPart + "%"))) > 0, "command " + command + " " + parametersPart, seconds);
+                "@c", command, "@p", "%" + parametersPart.Replace("\\", "\\\\") + "%"))) > 0, "command " + command + " " + parametersPart, seconds);
             return id;
         }
 
@@ -148,6 +148,12 @@ namespace CysaVex.Tests
             marshal.Invoke(action);
         }
 
+        /// <summary>Starts the action on the UI thread without waiting, for one that opens a modal dialog.</summary>
+        public static void Post(Action action)
+        {
+            marshal.BeginInvoke(action);
+        }
+
         /// <summary>Polls the condition on the UI thread until it holds, failing after the given seconds.</summary>
         public static void WaitFor(Func<bool> condition, string what, int seconds = 30)
         {
@@ -186,6 +192,17 @@ namespace CysaVex.Tests
 
         public uc_Config Config => (uc_Config)Window.ConfigPage.Controls[0];
         public uc_Computer Computer => (uc_Computer)Window.ComputerPage.Controls[0];
+
+        /// <summary>Fills the registering view with the sample login and the password, and registers.</summary>
+        public static void Register(uc_Registering registering, string password)
+        {
+            Ui.Run(() =>
+            {
+                registering.txtLogin.Text = ServiceStandIn.Login;
+                registering.txtPassword.Text = password;
+                registering.btnRegister.PerformClick();
+            });
+        }
 
         public void OpenComputerPage()
         {
