@@ -13,7 +13,8 @@ DB_PASSWORD=cysavex-pass
 SCRIPT_GUID=d9586a6e-c91e-11e6-bb0c-005056a23078
 SERVICE_URL=http://127.0.0.1:${CYSAVEX_SERVICE_PORT:-5080}/
 # The plug-in looks its tables up in information_schema without naming the database, as on the host's server,
-# where it sees one database: each user here sees only its own (controlcenter for the start, cysavex_test for the tests).
+# where it sees one database: each user here sees only its own (controlcenter for the start, one cysavex_test_* at a time
+# for the tests, each of which drops its database when it ends).
 SERVER="Server=127.0.0.1;Port=$DB_PORT;Password=$DB_PASSWORD"
 
 install_missing() {
@@ -45,7 +46,7 @@ start_db() {
 CREATE USER IF NOT EXISTS '$DB_USER'@'127.0.0.1' IDENTIFIED BY '$DB_PASSWORD';
 GRANT ALL PRIVILEGES ON controlcenter.* TO '$DB_USER'@'127.0.0.1';
 CREATE USER IF NOT EXISTS '${DB_USER}_test'@'127.0.0.1' IDENTIFIED BY '$DB_PASSWORD';
-GRANT ALL PRIVILEGES ON cysavex_test.* TO '${DB_USER}_test'@'127.0.0.1';
+GRANT ALL PRIVILEGES ON \`cysavex\\_test\\_%\`.* TO '${DB_USER}_test'@'127.0.0.1';
 CREATE DATABASE IF NOT EXISTS controlcenter;
 SQL
 }

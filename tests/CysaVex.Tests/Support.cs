@@ -51,13 +51,15 @@ namespace CysaVex.Tests
     }
 
     /// <summary>
-    /// A new database for one test: the host's tables, computer 1 and the download and install
-    /// script, on the MariaDB server that CONTROLCENTER_DB names, for a user that sees only it.
+    /// A database of its own for one test: the host's tables, computer 1 and the download and
+    /// install script, on the MariaDB server that CONTROLCENTER_DB names, for a user that sees
+    /// only the test databases.
     /// </summary>
     public sealed class Database : IDisposable
     {
         public const string ScriptGuid = "d9586a6e-c91e-11e6-bb0c-005056a23078";
-        private const string name = "cysavex_test";
+        private static int count;
+        private readonly string name = "cysavex_test_" + Interlocked.Increment(ref count) + "_" + Guid.NewGuid().ToString("N").Substring(0, 8);
         public ControlCenter.ControlCenter Host { get; }
         public Repository Repo { get; }
 
@@ -65,7 +67,11 @@ namespace CysaVex.Tests
         {
             string server = Environment.GetEnvironmentVariable("CONTROLCENTER_DB")
                 ?? throw new InvalidOperationException("CONTROLCENTER_DB is not set: run the tests with ./run.sh test");
-            new ControlCenter.ControlCenter(server).SetSQL("DROP DATABASE IF EXISTS " + name + "; CREATE DATABASE " + name);
+            var serverHost = new ControlCenter.ControlCenter(server);
+            // A run that was stopped halfway leaves its database; the plug-in would see its tables.
+            foreach (System.Data.DataRow row in serverHost.GetDataSet("SHOW DATABASES LIKE 'cysavex\\_test\\_%'").Tables[0].Rows)
+                serverHost.SetSQL("DROP DATABASE " + row[0]);
+            serverHost.SetSQL("CREATE DATABASE " + name);
             Host = new ControlCenter.ControlCenter(server + ";Database=" + name);
             Host.CreateHostTables();
             Host.AddComputer(1);
