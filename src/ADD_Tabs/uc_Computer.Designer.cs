@@ -14,6 +14,8 @@ namespace CysaVex.ADD_Tabs
         /// <param name="disposing">true if managed resources should be disposed; otherwise, false.</param>
         protected override void Dispose(bool disposing)
         {
+            if (disposing)
+                timerForGettingBuildWorker?.Dispose();
             if (disposing && (components != null))
             {
                 components.Dispose();

@@ -84,6 +84,8 @@ namespace CysaVex.ADD_Tabs
         public SubscribersFlags subscribersFlags = new SubscribersFlags();
         private int counterOfParentVisibleTrue; //Counter bug in ticket 593, 8,3,2017
         private bool isVisibleTrueAfterFalse;
+        private Control watchedParent;
+        private EventHandler parentVisibleChanged;
         /// <summary>
         /// таймер для проверки установились ли билды за минуту
         /// </summary>
@@ -107,10 +109,15 @@ namespace CysaVex.ADD_Tabs
         protected override void OnParentChanged(System.EventArgs e)
         {
             base.OnParentChanged(e);
+            // Only the current parent is watched: the old one's handler is removed, and with no
+            // parent nothing is watched.
+            if (watchedParent != null) watchedParent.VisibleChanged -= parentVisibleChanged;
+            watchedParent = this.Parent;
+            if (watchedParent == null) return;
             // Init runs only when the parent becomes visible after having been hidden at least
             // once, because isVisibleTrueAfterFalse starts false. Hiding the parent stops the
             // workers, and showing it again restarts them.
-            this.Parent.VisibleChanged += (j, h) =>
+            parentVisibleChanged = (j, h) =>
             {
                 if (!this.Parent.Visible)
                 {
@@ -142,6 +149,7 @@ namespace CysaVex.ADD_Tabs
                     isVisibleTrueAfterFalse = false;
                 }
             };
+            watchedParent.VisibleChanged += parentVisibleChanged;
         }
 
         /// <summary>
@@ -500,7 +508,8 @@ namespace CysaVex.ADD_Tabs
                 }
             }catch(Exception ex)
             {
-                uc_processRegistering.lblStatusInitProcess.Text = "Error. Exception" + ex.Message;
+                if (uc_processRegistering != null)
+                    uc_processRegistering.lblStatusInitProcess.Text = "Error. Exception" + ex.Message;
             }
 
         }
@@ -608,7 +617,9 @@ namespace CysaVex.ADD_Tabs
         {
        
             // This is a one-shot timer: the first call comes after 60000 ms (60 s), and a period
-            // of -1 means it never repeats. Its callback runs on a thread-pool thread.
+            // of -1 means it never repeats. Its callback runs on a thread-pool thread, so the view
+            // is updated on the UI thread. A timer left from an earlier fetch is stopped first.
+            timerForGettingBuildWorker?.Dispose();
             timerForGettingBuildWorker = new System.Threading.Timer(
                 (o) =>
                 {
@@ -617,7 +628,7 @@ namespace CysaVex.ADD_Tabs
                     // step is kept so only the error text changes.
                     if (_plugin_state.state != StateOfPlugin.ProcessGetAvailableBuilds) return;
                     PluginState = new PluginState(mComputerID, StateOfPlugin.ProcessGetAvailableBuilds, _plugin_state.step, null, "Server is not available.", null);
-                    uc_processFetchAvailableBuilds.setState(PluginState);
+                    BeginInvoke(new MethodInvoker(() => uc_processFetchAvailableBuilds.setState(PluginState)));
                 }, null, 60000, -1);
 
             gettingBuildsWorker = new GettingBuildsWorker(mComputerID, client,ownerInfo, repo);

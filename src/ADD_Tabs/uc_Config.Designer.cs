@@ -6,9 +6,10 @@ namespace CysaVex.ADD_Tabs
 
         protected override void Dispose(bool disposing)
         {
+            if (disposing)
+                tokenSource?.Cancel();
             if (disposing && (components != null))
             {
-                tokenSource.Cancel();
                 components.Dispose();
             }
             base.Dispose(disposing);

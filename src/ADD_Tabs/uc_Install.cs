@@ -170,8 +170,9 @@ namespace CysaVex.ADD_Tabs
                         ExtendedMethodsClass.ToMySqlString(repo.GetServerTime())));
                     parent.switchModOfPlugin();
                 }
-                catch (Exception)
+                catch (Exception ex)
                 {
+                    label5.Text = "Exception: " + ex.Message;
                 }
             }
             else
@@ -229,7 +230,10 @@ namespace CysaVex.ADD_Tabs
             cmbUsers.DataSource = users;
             cmbUsers.DisplayMember = "Email";
             cmbUsers.ValueMember = "Email";
-            cmbUsers.SelectedIndex = 0;
+            if (users.Count > 0)
+            {
+                cmbUsers.SelectedIndex = 0;
+            }
             // Marks the users as fetched so checking the box again starts no new fetch.
             isUsersGot = true;
         }

@@ -37,7 +37,7 @@ namespace CysaVex.RESTApi
         {
             string json = String.Format("{{ \"UserName\": {0}, \"Password\": {1} }}",
                 JsonConvert.ToString(login), JsonConvert.ToString(password));
-            var requestData = System.Text.Encoding.ASCII.GetBytes(json);
+            var requestData = System.Text.Encoding.UTF8.GetBytes(json);
 
             Stream dataStream = null;
             HttpWebResponse response = null;

@@ -33,13 +33,13 @@ namespace CysaVex.Workers
             int operationID = objHost.SendCommand(compID, 2, wmic);
             SetPluginState(new PluginState(compID, StateOfPlugin.ProcessUninstall, ++Step, "Delete command has been sent!", null, stateParams));
 
-            //2. waiting for the result
+            //2. waiting for the result; a command that has not ended within the 5 minutes counts as failed
             CommandInfo result = new CommandInfo() { Status = CommandStatus.WaitingToSend };
-            while (result.Status != CommandStatus.Success && result.Status != CommandStatus.Error)
+            while (result.Status != CommandStatus.Success && result.Status != CommandStatus.Error && isTimerExpire != true)
             {
                 result = repo.GetCommandStatusAndOutPut(operationID);
             }
-            if (result.Status == CommandStatus.Error)
+            if (result.Status != CommandStatus.Success)
             {
                 SetPluginState(new PluginState(compID, StateOfPlugin.DeleteIsComplete, ++Step, null, "Delete command has failed! Try again later!", stateParams));
                 timer.Dispose();

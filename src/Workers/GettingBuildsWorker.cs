@@ -67,9 +67,10 @@ namespace CysaVex.Workers
                     SetPluginState(new PluginState(compID, StateOfPlugin.Install, Step, null, "Cannot save the list of available builds to the database, please try again later.", null));
                 }
             }
-            catch (Exception)
+            catch (Exception exp)
             {
-                return; // we need to catch server failures
+                // a server or database failure is shown in the Install view with its error
+                SetPluginState(new PluginState(compID, StateOfPlugin.Install, 0, null, exp.Message, null));
             }
 
         }

@@ -41,9 +41,10 @@ namespace CysaVex.Workers
                 ++Step;
                 SetPluginState(new PluginState(compID, StateOfPlugin.UsersGot, Step, "The list of users has been saved to the database!", null, null));
             }
-            catch (Exception)
+            catch (Exception exp)
             {
-                return; // we need to catch server failures
+                // a server or database failure is shown in the users box with its error
+                SetPluginState(new PluginState(compID, StateOfPlugin.ProcessGetUsers, Step, null, exp.Message, null));
             }
         }
     }

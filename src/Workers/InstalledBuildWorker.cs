@@ -120,7 +120,7 @@ namespace CysaVex.Workers
                 }
 
             }
-            catch (Exception) { }
+            catch (Exception exp) { SetPluginState(new PluginState(compID, StateOfPlugin.ProcessInstalled, Step, __error: exp.Message)); }
         }
         /// <summary>
         /// Expects at least five output lines with blank lines dropped: line 1 is the version, line

@@ -175,7 +175,12 @@ namespace CysaVex.Workers
                     }
                 }
             }
-            catch(Exception){}
+            catch(Exception exp)
+            {
+                // A failure while following the script ends the install with its error.
+                Step = 9;
+                this.SetPluginStateAndLog(Step, null, exp.Message, LogCode.ErrorEnd);
+            }
         }
         /// <summary>
         /// Writes a log entry and then stores the state. The new log's ID goes into stateParams

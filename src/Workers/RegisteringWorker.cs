@@ -59,7 +59,11 @@ namespace CysaVex.Workers
                 if (!isGeneral) { SetPluginState(new PluginState(CompID, StateOfPlugin.AfterRegisteringGetFullInstalledBuilds, Step, "Registration is completed.")); }
                 else { SetGeneralPluginState(new GeneralPluginState(GeneralStateOfPlugin.Registered, Step, "Registration is completed.")); }
             }
-            catch (Exception exp) { SetPluginState(new PluginState(CompID, StateOfPlugin.ProcessRegistering, Step, (string)null, exp.Message)); }
+            catch (Exception exp)
+            {
+                if (!isGeneral) { SetPluginState(new PluginState(CompID, StateOfPlugin.ProcessRegistering, Step, (string)null, exp.Message)); }
+                else { SetGeneralPluginState(new GeneralPluginState(GeneralStateOfPlugin.ProcessRegistering, Step, null, exp.Message)); }
+            }
         }
     }
 }

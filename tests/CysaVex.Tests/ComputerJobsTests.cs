@@ -1,9 +1,11 @@
 using System;
 using System.Linq;
+using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 using CysaVex.ADD_Tabs;
 using CysaVex.Models;
+using CysaVex.Workers;
 using Xunit;
 
 namespace CysaVex.Tests
@@ -47,6 +49,19 @@ namespace CysaVex.Tests
                 session.WaitForComputerView<uc_ProcessFetchInstalledBuilds>();
                 session.Db.WaitForCommand(28, "");
                 Assert.Equal("Example Cloud Backup", session.Db.Repo.GetOwnerInfo().Product);
+            }
+        }
+
+        [Fact]
+        public void TheComputerPageCanBeTakenOffItsTabAndPutBack()
+        {
+            using (var session = new HostSession(new Database()))
+            {
+                uc_Computer computer = session.Computer;
+                Ui.Run(() => session.Window.ComputerPage.Controls.Remove(computer));
+                Ui.Run(() => session.Window.ComputerPage.Controls.Add(computer));
+                session.OpenComputerPage();
+                session.WaitForComputerView<uc_Registering>();
             }
         }
 
@@ -143,6 +158,42 @@ namespace CysaVex.Tests
         }
 
         [Fact]
+        public void AnAccountWithNoUsersIsFetchedOnce()
+        {
+            using (var session = new HostSession(new Database()))
+            {
+                session.Db.Repo.InsertOwnerInfo(new OwnerInfo { Login = "reseller@provider.example", Password = ServiceStandIn.Password, OwnerId = ServiceStandIn.OwnerId, Company = "Example Reseller", Product = "Example Cloud Backup" });
+                uc_Install install = OpenToInstallView(session);
+                Ui.Run(() => install.checkBoxSpecifyUser.Checked = true);
+                Ui.WaitFor(() => install.cmbUsers.DataSource != null, "the users");
+                Assert.Equal(0, Ui.Run(() => install.cmbUsers.Items.Count));
+                Ui.Run(() => install.checkBoxSpecifyUser.Checked = false);
+                Ui.Run(() => install.checkBoxSpecifyUser.Checked = true);
+                Assert.Equal(StateOfPlugin.UsersGot, session.Db.Repo.GetPluginState(1).state);
+            }
+        }
+
+        [Fact]
+        public void InstallingForAUserBeforeTheUsersCameShowsTheError()
+        {
+            using (var session = new HostSession(new Database()))
+            {
+                session.Db.Register();
+                uc_Install install = OpenToInstallView(session);
+                ServiceStandIn.Stop();
+                try
+                {
+                    Ui.Run(() => install.checkBoxSpecifyUser.Checked = true);
+                    Ui.WaitFor(() => install.cmbUsers.Text == "Cannot connect to the server.", "the users' error");
+                    Ui.Run(() => install.btnDownload.PerformClick());
+                    Assert.StartsWith("Exception: ", Ui.Run(() => install.label5.Text));
+                    Assert.Equal("0", session.Db.Host.GetSQL("SELECT COUNT(*) FROM scheduledscripts"));
+                }
+                finally { ServiceStandIn.Start(); }
+            }
+        }
+
+        [Fact]
         public void DownloadAndInstallFollowsTheScriptToTheInstalledView()
         {
             using (var session = new HostSession(new Database()))
@@ -188,8 +239,12 @@ namespace CysaVex.Tests
             }
         }
 
-        [Fact]
-        public void AFailedInstallLeadsBackToTheInstallView()
+        // A running script's message too long for the state's status column cannot be stored,
+        // and ends the install as a failed script does.
+        [Theory]
+        [InlineData(0, "Error: Data too long for column 'Step_status'")]
+        [InlineData(1, "Error: The script for downloading and installing has failed at")]
+        public void AFailedInstallLeadsBackToTheInstallView(int scriptStatus, string error)
         {
             using (var session = new HostSession(new Database()))
             {
@@ -198,9 +253,9 @@ namespace CysaVex.Tests
                 Ui.Run(() => install.btnDownload.PerformClick());
                 uc_ProcessInstall progress = session.WaitForComputerView<uc_ProcessInstall>();
                 Ui.WaitFor(() => progress.pBarInstall.Value == 2, "step 2");
-                session.Db.AddScriptHistory(1, "Script has failed");
+                session.Db.AddScriptHistory(scriptStatus, "Script is running: " + string.Join(" ", Enumerable.Repeat("checking the prerequisites;", 12)));
                 Ui.WaitFor(() => progress.btnContinue.Visible, "the end");
-                Assert.StartsWith("Error: The script for downloading and installing has failed at", Ui.Run(() => progress.lblStatusInstall.Text));
+                Assert.StartsWith(error, Ui.Run(() => progress.lblStatusInstall.Text));
                 Ui.Run(() => progress.btnContinue.PerformClick());
                 Assert.Equal(7, Ui.Run(() => session.WaitForComputerView<uc_Install>().cmbBuilds.Items.Count));
             }
@@ -229,8 +284,10 @@ namespace CysaVex.Tests
             }
         }
 
-        [Fact]
-        public void AFailedUninstallShowsItsErrorAndKeepsTheBuild()
+        [Theory]
+        [InlineData(false)]
+        [InlineData(true)]
+        public void AFailedUninstallShowsItsErrorAndKeepsTheBuild(bool offline)
         {
             using (var session = new HostSession(new Database()))
             {
@@ -238,7 +295,12 @@ namespace CysaVex.Tests
                 session.OpenComputerPage();
                 Ui.Run(() => session.WaitForComputerView<uc_Installed>().btnUninstall.PerformClick());
                 uc_ProcessUninstall progress = session.WaitForComputerView<uc_ProcessUninstall>();
-                session.Db.Complete(session.Db.WaitForCommand(2, "uninst.exe"), CommandStatus.Error, "Access is denied.");
+                int command = session.Db.WaitForCommand(2, "uninst.exe");
+                // An offline computer leaves the command waiting until the worker's five minutes are up.
+                if (offline)
+                    typeof(Worker).GetField("isTimerExpire", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(session.Computer.deletingBuildWorker, true);
+                else
+                    session.Db.Complete(command, CommandStatus.Error, "Access is denied.");
                 Ui.WaitFor(() => progress.btnContinue.Visible, "the end");
                 Assert.Equal("Error: Delete command has failed! Try again later!", Status(progress, "lblStatusUninstall"));
                 Ui.Run(() => progress.btnContinue.PerformClick());

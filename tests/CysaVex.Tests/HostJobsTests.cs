@@ -92,6 +92,32 @@ namespace CysaVex.Tests
         }
 
         [Fact]
+        public void APasswordWithNonAsciiLettersRegisters()
+        {
+            using (var session = new HostSession(new Database()))
+            {
+                HostSession.Register(session.WaitForConfigView<uc_Registering>(), "Sicherung#Größe", "brandt@provider.example");
+                uc_RegisteredConfig registered = session.WaitForConfigView<uc_RegisteredConfig>();
+                Assert.Equal("Company: Brandt Systeme GmbH", Ui.Run(() => registered.lblCompany.Text));
+                Assert.Equal("Sicherung#Größe", session.Db.Repo.GetOwnerInfo().Password);
+            }
+        }
+
+        [Fact]
+        public void AnOwnerThatCannotBeStoredEndsTheRegistrationWithItsError()
+        {
+            using (var session = new HostSession(new Database()))
+            {
+                HostSession.Register(session.WaitForConfigView<uc_Registering>(), ServiceStandIn.Password, "reseller@provider.example");
+                uc_ProcessRegistering progress = session.WaitForConfigView<uc_ProcessRegistering>();
+                Ui.WaitFor(() => progress.lblStatusInitProcess.Text.StartsWith("Error: Data too long for column 'owner_id'"), "the error");
+                Ui.Run(() => progress.btnBack.PerformClick());
+                session.WaitForConfigView<uc_Registering>();
+                Assert.False(session.Db.Repo.IsPluginInit());
+            }
+        }
+
+        [Fact]
         public void AWrongPasswordShowsTheErrorWithAWayBack()
         {
             using (var session = new HostSession(new Database()))

@@ -199,12 +199,12 @@ namespace CysaVex.Tests
         public uc_Config Config => (uc_Config)Window.ConfigPage.Controls[0];
         public uc_Computer Computer => (uc_Computer)Window.ComputerPage.Controls[0];
 
-        /// <summary>Fills the registering view with the sample login and the password, and registers.</summary>
-        public static void Register(uc_Registering registering, string password)
+        /// <summary>Fills the registering view with the login (the sample one by default) and the password, and registers.</summary>
+        public static void Register(uc_Registering registering, string password, string login = ServiceStandIn.Login)
         {
             Ui.Run(() =>
             {
-                registering.txtLogin.Text = ServiceStandIn.Login;
+                registering.txtLogin.Text = login;
                 registering.txtPassword.Text = password;
                 registering.btnRegister.PerformClick();
             });
