@@ -9,18 +9,18 @@ namespace CysaVex
 {
     internal static class Encryption
     {
-        static readonly string macaroni = "ENCRYPTION_KEY_PLACEHOLDER";
+        static readonly string encryptionKey = "ENCRYPTION_KEY_PLACEHOLDER";
 
         public static string Encrypt(string plainText)
         {
-            var result = Encrypt(plainText, macaroni);
+            var result = Encrypt(plainText, encryptionKey);
             return result;
         }
 
         public static string Decrypt(string cipherText)
         {
             if (string.IsNullOrEmpty(cipherText)) return string.Empty;
-            var result = Decrypt(cipherText, macaroni);
+            var result = Decrypt(cipherText, encryptionKey);
             return result;
         }
 
@@ -50,7 +50,7 @@ namespace CysaVex
 
         public static string DecryptFromByteArray(byte[] bytes)
         {
-            return (new StreamReader(InternalDecrypt(bytes, macaroni))).ReadToEnd();
+            return (new StreamReader(InternalDecrypt(bytes, encryptionKey))).ReadToEnd();
         }
 
         static CryptoStream InternalDecrypt(byte[] data, string password)
@@ -69,7 +69,7 @@ namespace CysaVex
 
         public static string EncryptToStringByteArray(string password)
         {
-            var bytes = Encrypt(Encoding.UTF8.GetBytes(password), macaroni);
+            var bytes = Encrypt(Encoding.UTF8.GetBytes(password), encryptionKey);
             var stringBytes = BitConverter.ToString(bytes).Replace("-", "");
             return stringBytes;
         }

@@ -9,22 +9,22 @@ namespace CysaVex
     {
         public static buildTypes ParseBuildFromParams(string stateParams)
         {
-            string[] mas = stateParams.Split(' ');
-            string buidEdtionStr = mas[0].Replace("buildEdition=", "");
-            string version = mas[1].Replace("version=", "");
-            return new buildTypes(Int32.Parse(buidEdtionStr) ) { Version = version };
+            string[] parts = stateParams.Split(' ');
+            string buildEditionStr = parts[0].Replace("buildEdition=", "");
+            string version = parts[1].Replace("version=", "");
+            return new buildTypes(Int32.Parse(buildEditionStr) ) { Version = version };
         }
 
         public static int ParseOperIDFromParams(string stateParams)
         {
-            string[] mas = stateParams.Split(' ');
-            return Int32.Parse(mas[4].Replace("operID=", ""));
+            string[] parts = stateParams.Split(' ');
+            return Int32.Parse(parts[4].Replace("operID=", ""));
         }
 
         public static string ParseStartedTimeFromParams(string stateParams)
         {
-            string[] mas = stateParams.Split(' ');
-            return mas[2].Replace("startedTime=", "") + " " + mas[3];
+            string[] parts = stateParams.Split(' ');
+            return parts[2].Replace("startedTime=", "") + " " + parts[3];
         }
 
         public static int ParseNumSavedLogsFromStateParams(string stateParams)
@@ -61,11 +61,11 @@ namespace CysaVex
             Dictionary<int, string> result = new Dictionary<int, string>();
             try
             {
-                string[] mas = stateParams.Split(',');
-                foreach (var el in mas)
+                string[] pairs = stateParams.Split(',');
+                foreach (var pair in pairs)
                 {
-                    var mas1 = el.Split(' ');
-                    result.Add(Int32.Parse(mas1[0].Replace("commID", "")), mas1[1].Replace("path", ""));
+                    var parts = pair.Split(' ');
+                    result.Add(Int32.Parse(parts[0].Replace("commID", "")), parts[1].Replace("path", ""));
                 }
             }
             catch

@@ -9,7 +9,7 @@ namespace CysaVex
     public class clsMenus : IMenu
     {
         IControlCenter objHost;
-        Form F;
+        Form helloWorldForm;
 
 
         public string Name
@@ -28,15 +28,15 @@ namespace CysaVex
             return null;
         }
 
-        private void ShowApprovalForm(object sender, EventArgs e)
+        private void ShowHelloWorldForm(object sender, EventArgs e)
         {
-            if (F != null && !F.IsDisposed)
-                F.BringToFront();
+            if (helloWorldForm != null && !helloWorldForm.IsDisposed)
+                helloWorldForm.BringToFront();
             else
             {
-                F = new Form();
-                F.Text = "Hello World";
-                F.Show();
+                helloWorldForm = new Form();
+                helloWorldForm.Text = "Hello World";
+                helloWorldForm.Show();
             }
 
         }
@@ -44,17 +44,17 @@ namespace CysaVex
         public MenuItem[] CreateViewMenu()
         {
             var menu = new MenuItem[1];
-            var item = new MenuItem("HELLO WORLD", ShowApprovalForm);
+            var item = new MenuItem("HELLO WORLD", ShowHelloWorldForm);
             menu[0] = item;
             return menu;
         }
 
         public void Decommision()
         {
-            if (F != null && !F.IsDisposed)
+            if (helloWorldForm != null && !helloWorldForm.IsDisposed)
             {
-                F.Close();
-                F.Dispose();
+                helloWorldForm.Close();
+                helloWorldForm.Dispose();
             }
             objHost = null;
         }

@@ -23,12 +23,12 @@ namespace CysaVex.ADD_Tabs
             // same property names and types in the same order.
             var list = new[]
             {
-                new { Num=1, Message = logs[0].Message, Log_type = logs[0].OperCode.ToString(), Date = logs[0].HistroryDate.ToMySqlString() },
+                new { Num=1, Message = logs[0].Message, Log_type = logs[0].OperCode.ToString(), Date = logs[0].HistoryDate.ToMySqlString() },
             }.ToList();
             for (int i = 1; i < logs.Count; i++)
             {
                 // Num is 1-based, so the fifth log (i = 4) shows as 5.
-                list.Add(new { Num = i + 1, Message = logs[i].Message, Log_type = logs[i].OperCode.ToString(), Date = logs[i].HistroryDate.ToMySqlString() });
+                list.Add(new { Num = i + 1, Message = logs[i].Message, Log_type = logs[i].OperCode.ToString(), Date = logs[i].HistoryDate.ToMySqlString() });
             }
             listView.DataSource = list.ToDataTable();
             listView.DefaultCellStyle.WrapMode = DataGridViewTriState.True;

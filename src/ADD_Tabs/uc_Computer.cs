@@ -117,7 +117,7 @@ namespace CysaVex.ADD_Tabs
             // Init runs only when the parent becomes visible after having been hidden at least
             // once, because isVisibleTrueAfterFalse starts false. Hiding the parent stops the
             // workers, and showing it again restarts them.
-            parentVisibleChanged = (j, h) =>
+            parentVisibleChanged = (sender, args) =>
             {
                 if (!this.Parent.Visible)
                 {

@@ -6,12 +6,12 @@ namespace CysaVex.Models
     /// </summary>
     public class GeneralPluginState
     {
-        public GeneralPluginState(GeneralStateOfPlugin __state, int __step, string __status = null, string __error = null)
+        public GeneralPluginState(GeneralStateOfPlugin state, int step, string status = null, string error = null)
         {
-            this.state = __state;
-            this.step = __step;
-            this.status = __status == null ? "" : __status;
-            this.error = __error == null ? "" : __error;
+            this.state = state;
+            this.step = step;
+            this.status = status == null ? "" : status;
+            this.error = error == null ? "" : error;
         }
         public GeneralPluginState() {}
 

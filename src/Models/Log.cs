@@ -12,7 +12,7 @@ namespace CysaVex.Models
 
         public int HisID { get; set; }
 
-        public DateTime HistroryDate { get; set; }
+        public DateTime HistoryDate { get; set; }
 
         public string Message { get; set; }
 

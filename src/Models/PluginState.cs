@@ -9,14 +9,14 @@ namespace CysaVex.Models
     public class PluginState
     {
         public PluginState() {}
-        public PluginState(int __computerID, StateOfPlugin __state, int __step, string __status = null, string __error = null, string __stateParams = null)
+        public PluginState(int computerID, StateOfPlugin state, int step, string status = null, string error = null, string stateParams = null)
         {
-            this.computerID = __computerID;
-            this.state = __state;
-            this.step = __step;
-            this.status = __status == null ? "" : __status;
-            this.error = __error == null ? "" : __error;
-            this.stateParams = __stateParams == null ? "" : __stateParams;
+            this.computerID = computerID;
+            this.state = state;
+            this.step = step;
+            this.status = status == null ? "" : status;
+            this.error = error == null ? "" : error;
+            this.stateParams = stateParams == null ? "" : stateParams;
         }
         public int idDB { get; set; }
         public int computerID { get; set; }
@@ -61,13 +61,13 @@ namespace CysaVex.Models
                    this.error.IfNullThenNullStr() + "\r\nstateParams: " + this.stateParams.IfNullThenNullStr() + "\r\n";
         }
 
-        public void SetFields(StateOfPlugin __state, int __step, string __status = null, string __error = null, string __stateParams = null)
+        public void SetFields(StateOfPlugin state, int step, string status = null, string error = null, string stateParams = null)
         {
-            this.state = __state;
-            this.step = __step;
-            this.status = __status == null ? "" : __status;
-            this.error = __error == null ? "" : __error;
-            this.stateParams = __stateParams == null ? "" : __stateParams;
+            this.state = state;
+            this.step = step;
+            this.status = status == null ? "" : status;
+            this.error = error == null ? "" : error;
+            this.stateParams = stateParams == null ? "" : stateParams;
         }
     }
 }

@@ -284,7 +284,7 @@ namespace CysaVex.Models
         }
 
         /// <summary>
-        /// Delete commputers table
+        /// Delete computers table
         /// </summary>
         public void DeleteComputersTable()
         {
@@ -522,7 +522,7 @@ namespace CysaVex.Models
         #endregion
 
 
-        #region setters and getters to databaze
+        #region setters and getters to database
 
         #region FromDB
         public int GetScriptIDFromLT(string ScriptGuid)
@@ -733,7 +733,7 @@ namespace CysaVex.Models
         /// <summary>
         /// Return available builds from db
         /// </summary>
-        /// <returns>List of avallable builds</returns>
+        /// <returns>List of available builds</returns>
         public List<buildTypes> GetAvailableBuilds() 
         {
             // Null here marks a read failure, while an empty list means no builds are stored.
@@ -814,7 +814,7 @@ namespace CysaVex.Models
         public bool SetAvailableBuilds(List<buildTypes> builds) 
         {
             const string queryTypes = @"SELECT id FROM PLUGIN_TORBERO_MANAGEDBACKUP_availableBuilds WHERE buildType = {0};";
-            const string queryTypesInset = @"INSERT INTO PLUGIN_TORBERO_MANAGEDBACKUP_availableBuilds (buildType, version, link) VALUES ({0}, '{1}', '{2}');";
+            const string queryTypesInsert = @"INSERT INTO PLUGIN_TORBERO_MANAGEDBACKUP_availableBuilds (buildType, version, link) VALUES ({0}, '{1}', '{2}');";
             const string queryTypesUpdate = @"UPDATE PLUGIN_TORBERO_MANAGEDBACKUP_availableBuilds SET version = '{0}', link = '{1}' WHERE id = {2};";
             
             try
@@ -829,7 +829,7 @@ namespace CysaVex.Models
                     int idInDB = int.Parse(this.objHost.GetSQL(string.Format(queryTypes, (int)build.innerType)));
                     if (idInDB == -9999)
                     {
-                        this.objHost.SetSQL(string.Format(queryTypesInset, (int)build.innerType,
+                        this.objHost.SetSQL(string.Format(queryTypesInsert, (int)build.innerType,
                             EscapeSql(build.Version), EscapeSql(build.Link)));
                     }
                     else
@@ -879,7 +879,7 @@ namespace CysaVex.Models
         public bool SetBuildForComputer(int compID, buildTypes build) 
         {
             const string queryTypes = @"SELECT id FROM PLUGIN_TORBERO_MANAGEDBACKUP_computers WHERE computer_id = {0};";
-            const string queryTypesInset = @"INSERT INTO PLUGIN_TORBERO_MANAGEDBACKUP_computers (computer_id, computer_cloudberry_id, buildType, version, path)" + 
+            const string queryTypesInsert = @"INSERT INTO PLUGIN_TORBERO_MANAGEDBACKUP_computers (computer_id, computer_cloudberry_id, buildType, version, path)" + 
                 @" VALUES ({0}, 0, {1}, '{2}', '{3}');";
             const string queryTypesUpdate = @"UPDATE PLUGIN_TORBERO_MANAGEDBACKUP_computers SET buildType = {0}, version = '{1}', path = '{2}'," +
                 @" TimeInfoGot = NOW() WHERE computer_id = {3};";
@@ -893,7 +893,7 @@ namespace CysaVex.Models
                 {
                     // build.Path must not be null, since Replace is called on it directly; a null
                     // ends in a false return.
-                    this.objHost.SetSQL(string.Format(queryTypesInset, compID, (int)build.innerType, 
+                    this.objHost.SetSQL(string.Format(queryTypesInsert, compID, (int)build.innerType, 
                         EscapeSql(build.Version), build.Path.Replace("\\", "\\\\").Replace("'", "\\'")));
                 }
                 else
@@ -917,7 +917,7 @@ namespace CysaVex.Models
         public bool RemoveBuildForComputer(int compID) 
         {
             const string queryTypes = @"SELECT id FROM PLUGIN_TORBERO_MANAGEDBACKUP_computers WHERE computer_id = {0};";
-            const string queryTypesInset = @"INSERT INTO PLUGIN_TORBERO_MANAGEDBACKUP_computers (computer_id, computer_cloudberry_id, buildType, version, path)" +
+            const string queryTypesInsert = @"INSERT INTO PLUGIN_TORBERO_MANAGEDBACKUP_computers (computer_id, computer_cloudberry_id, buildType, version, path)" +
                 @" VALUES ({0}, 0, {1}, '{2}', '{3}');";
             const string queryTypesUpdate = @"UPDATE PLUGIN_TORBERO_MANAGEDBACKUP_computers SET buildType = {0}, version = '{1}', path = '{2}'";
             try
@@ -928,7 +928,7 @@ namespace CysaVex.Models
                 int idInDB = int.Parse(this.objHost.GetSQL(string.Format(queryTypes, compID)));
                 if (idInDB == -9999)
                 {
-                    this.objHost.SetSQL(string.Format(queryTypesInset, compID, -1, "", ""));
+                    this.objHost.SetSQL(string.Format(queryTypesInsert, compID, -1, "", ""));
                 }
                 else
                 {
@@ -1002,7 +1002,7 @@ namespace CysaVex.Models
                         OperID = operID,
                         OperationType = operation,
                         Message = logRow["Log"].ToString(),
-                        HistroryDate = DateTime.Parse(logRow["HistoryDate"].ToString()),
+                        HistoryDate = DateTime.Parse(logRow["HistoryDate"].ToString()),
                         OperCode = (LogCode)Convert.ToInt32(logRow["OperCode"])
                     };
                     logs.Add(newLog);
@@ -1020,7 +1020,7 @@ namespace CysaVex.Models
             {
                 string idStr = this.objHost.GetSQL(string.Format(
                     "SELECT EXISTS(SELECT 1 FROM plugin_torbero_managedbackup_logs WHERE" +
-                    "(Log = '{0}' AND HistoryDate = '{1}') LIMIT 1)", EscapeSql(log.Message), ExtendedMethodsClass.ToMySqlString(log.HistroryDate)));
+                    "(Log = '{0}' AND HistoryDate = '{1}') LIMIT 1)", EscapeSql(log.Message), ExtendedMethodsClass.ToMySqlString(log.HistoryDate)));
                 if (int.Parse(idStr) == 1)
                 {
                     return true;
@@ -1104,13 +1104,13 @@ namespace CysaVex.Models
             time = serverTime.AddMinutes(-5);
             string minLocalDateTime = time.ToString("yyyy-MM-dd HH:mm:ss");
 
-            string getIDofScheduledScriptQuerry = string.Format("SELECT scheduledID from scheduledscripts where" +
+            string getIDofScheduledScriptQuery = string.Format("SELECT scheduledID from scheduledscripts where" +
                 "(ComputerID = {0} and ScriptID = {1} and (NextRun between '{2}' and '{3}'))", compID, scriptID,
                 minLocalDateTime, maxLocalDateTime);
             List<string> scheduledID = new List<string>();
             try
             {
-                DataSet id = this.objHost.GetDataSet(getIDofScheduledScriptQuerry);
+                DataSet id = this.objHost.GetDataSet(getIDofScheduledScriptQuery);
                 foreach (DataRow row in id.Tables[0].Rows)
                 {
                     scheduledID.Add(row["scheduledID"].ToString());
@@ -1217,10 +1217,10 @@ namespace CysaVex.Models
             try
             {
                 
-                string getStartTimeQQuerry = string.Format(
+                string getStartTimeQuery = string.Format(
                     "SELECT Start, Executed FROM runningscripts WHERE (ComputerID = {0} AND ScriptID = {1});",
                     compID, scriptID);
-                DataSet getStartTimeSet = this.objHost.GetDataSet(getStartTimeQQuerry);
+                DataSet getStartTimeSet = this.objHost.GetDataSet(getStartTimeQuery);
                 // Only the first runningscripts row is read; null means the script is not running
                 // or Start could not be parsed.
                 execTime = DateTime.Parse(getStartTimeSet.Tables[0].Rows[0]["Start"].ToString());
@@ -1245,9 +1245,9 @@ namespace CysaVex.Models
             try
             {
                 //get thread IDs
-                string getIDofRunningScriptQuerry = string.Format("SELECT ThreadID, Running FROM runningscripts WHERE (ComputerID = {0} AND ScriptID = {1});",
+                string getIDofRunningScriptQuery = string.Format("SELECT ThreadID, Running FROM runningscripts WHERE (ComputerID = {0} AND ScriptID = {1});",
                     compID, scriptID);
-                DataSet getIDofRunningScriptSet = this.objHost.GetDataSet(getIDofRunningScriptQuerry);
+                DataSet getIDofRunningScriptSet = this.objHost.GetDataSet(getIDofRunningScriptQuery);
                 foreach (DataRow row in getIDofRunningScriptSet.Tables[0].Rows)
                 {
                     // Rows sharing a ThreadID collapse into one entry and keep the last Running
@@ -1274,9 +1274,9 @@ namespace CysaVex.Models
             try
             {
                 //get scheduledID
-                string getIDofScheduledScriptQuerry = string.Format("SELECT scheduledID FROM scheduledscripts WHERE (ComputerID = {0} AND ScriptID = {1});",
+                string getIDofScheduledScriptQuery = string.Format("SELECT scheduledID FROM scheduledscripts WHERE (ComputerID = {0} AND ScriptID = {1});",
                     compID, scriptID);
-                DataSet schedID = this.objHost.GetDataSet(getIDofScheduledScriptQuerry);
+                DataSet schedID = this.objHost.GetDataSet(getIDofScheduledScriptQuery);
                 foreach (DataRow row in schedID.Tables[0].Rows)
                 {
                     scheduledID.Add(int.Parse(row["scheduledID"].ToString()));
@@ -1295,15 +1295,15 @@ namespace CysaVex.Models
         /// <param name="compID">Computer ID in lt</param>
         /// <param name="scriptID">Script ID in ML</param>
         /// <returns></returns>
-        public List<int> GetIDofPendingScipt(int compID, int scriptID)
+        public List<int> GetIDofPendingScript(int compID, int scriptID)
         {
             List<int> pendingID = new List<int>();
             try
             {
                 //get pendingID
-                string getIDofPendingScriptQuerry = string.Format("SELECT PendingScriptID FROM pendingscripts WHERE (ComputerID = {0} AND ScriptID = {1});",
+                string getIDofPendingScriptQuery = string.Format("SELECT PendingScriptID FROM pendingscripts WHERE (ComputerID = {0} AND ScriptID = {1});",
                     compID, scriptID);
-                DataSet pendingSet = this.objHost.GetDataSet(getIDofPendingScriptQuerry);
+                DataSet pendingSet = this.objHost.GetDataSet(getIDofPendingScriptQuery);
                 foreach (DataRow row in pendingSet.Tables[0].Rows)
                 {
                     pendingID.Add(int.Parse(row["PendingScriptID"].ToString()));
@@ -1328,9 +1328,9 @@ namespace CysaVex.Models
             try
             {
                 //get script status
-                string getScriptStatusQuerry = string.Format("SELECT ScriptStatus FROM h_scripts WHERE (ComputerID = {0} AND ScriptID = {1});",
+                string getScriptStatusQuery = string.Format("SELECT ScriptStatus FROM h_scripts WHERE (ComputerID = {0} AND ScriptID = {1});",
                     compID, scriptID);
-                DataSet scriptStatus = this.objHost.GetDataSet(getScriptStatusQuerry);
+                DataSet scriptStatus = this.objHost.GetDataSet(getScriptStatusQuery);
                 foreach (DataRow row in scriptStatus.Tables[0].Rows)
                 {
                     statuses.Add(int.Parse(row["ScriptStatus"].ToString()));
@@ -1354,10 +1354,10 @@ namespace CysaVex.Models
             List<ScriptResult> results = null;
             try
             {
-                string getResultScriptStatusQuerry = string.Format(
+                string getResultScriptStatusQuery = string.Format(
                     "SELECT HisID, ScriptStatus, Message, HistoryDate, StartedDate FROM h_scripts WHERE (ComputerID = {0} AND ScriptID = {1} AND (HistoryDate >= '{2}'))",
                     compID, scriptID, EscapeSql(startedTime));
-                DataSet scriptResult = this.objHost.GetDataSet(getResultScriptStatusQuerry);
+                DataSet scriptResult = this.objHost.GetDataSet(getResultScriptStatusQuery);
                 results = new List<ScriptResult>();
                 foreach (DataRow row in scriptResult.Tables[0].Rows)
                 {
@@ -1365,7 +1365,7 @@ namespace CysaVex.Models
                         HisID = Convert.ToInt32(row["HisID"]),
                         Code = int.Parse(row["ScriptStatus"].ToString()),
                         Message = row["Message"].ToString(),
-                        HistroryDate = DateTime.Parse(row["HistoryDate"].ToString()),
+                        HistoryDate = DateTime.Parse(row["HistoryDate"].ToString()),
                         StartedDate = row["StartedDate"].ToString()
                     });
                 }

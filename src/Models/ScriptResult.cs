@@ -10,13 +10,13 @@ namespace CysaVex.Models
     {
         public int Code { get; set; }
         public int HisID { get; set; }
-        public DateTime HistroryDate { get; set; }
+        public DateTime HistoryDate { get; set; }
         public string Message { get; set; }
         public string StartedDate { get; set; }
 
         public override string ToString()
         {
-            return $"HisID - {HisID}\r\nCode - {Code}\r\nMessage - {Message}\r\nHistoryDate - {HistroryDate}\r\nStartedDate - {StartedDate}";
+            return $"HisID - {HisID}\r\nCode - {Code}\r\nMessage - {Message}\r\nHistoryDate - {HistoryDate}\r\nStartedDate - {StartedDate}";
         }
     }
 }

@@ -5,6 +5,6 @@ namespace CysaVex.Models
     /// </summary>
     public class SubscribersFlags
     {
-        public bool isSubscribeToRegistoringWorker;
+        public bool isSubscribedToRegisteringWorker;
     }
 }

@@ -64,9 +64,9 @@ namespace CysaVex.RESTApi
 
                 dataStream = response.GetResponseStream();
                 responseReader = new StreamReader(dataStream);
-                string responseStrig = responseReader.ReadToEnd();
+                string responseString = responseReader.ReadToEnd();
 
-                this.Token = JObject.Parse(responseStrig)["access_token"].ToString();
+                this.Token = JObject.Parse(responseString)["access_token"].ToString();
             }
             catch (Exception)
             {
@@ -122,8 +122,8 @@ namespace CysaVex.RESTApi
 
                 dataStream = response.GetResponseStream();
                 responseReader = new StreamReader(dataStream);
-                string responseStrig = responseReader.ReadToEnd();
-                var ownerJson = JObject.Parse(responseStrig);
+                string responseString = responseReader.ReadToEnd();
+                var ownerJson = JObject.Parse(responseString);
 
                 ownerInfo = new OwnerInfo();
                 ownerInfo.Company = ownerJson["Company"].ToString();

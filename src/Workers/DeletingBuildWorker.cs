@@ -29,8 +29,8 @@ namespace CysaVex.Workers
             }, null, 5 * 60 * 1000, Timeout.Infinite);
 
             //1. sending command
-            var wmic = string.Format("cmd.exe!!!/c {0} /S", build.UninstPath);
-            int operationID = objHost.SendCommand(compID, 2, wmic);
+            var uninstallCommand = string.Format("cmd.exe!!!/c {0} /S", build.UninstPath);
+            int operationID = objHost.SendCommand(compID, 2, uninstallCommand);
             SetPluginState(new PluginState(compID, StateOfPlugin.ProcessUninstall, ++Step, "Delete command has been sent!", null, stateParams));
 
             //2. waiting for the result; a command that has not ended within the 5 minutes counts as failed

@@ -21,11 +21,11 @@ namespace CysaVex.Workers
 
     class GeneralWorkerReader
     {
-        public GeneralWorkerReader(Repository repo, int _lastStep, GeneralPluginState pluginState)
+        public GeneralWorkerReader(Repository repo, int lastStep, GeneralPluginState pluginState)
         {
             this.pluginState = pluginState;
             this.repo = repo;
-            this.lastStep = _lastStep;
+            this.lastStep = lastStep;
             this.initialStateOfPlugin = pluginState.state;
         }
 

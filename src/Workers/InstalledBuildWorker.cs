@@ -34,7 +34,7 @@ namespace CysaVex.Workers
                 {
                     // Command 28 refreshes the product list on the agent so the service list read
                     // later reflects what is installed now.
-                    id = objHost.SendCommand(compID, 28, ""); //обновление списка продуктов на агенте
+                    id = objHost.SendCommand(compID, 28, "");
                     Step = 2;
                     SetPluginState(new PluginState(compID, StateOfPlugin.ProcessInstalled, Step, "The command updating the list of installed programms has been sent."));
                     CommandInfo comInfo = new CommandInfo { Status = CommandStatus.WaitingToSend };
@@ -55,13 +55,13 @@ namespace CysaVex.Workers
                     SetPluginState(new PluginState(compID, StateOfPlugin.ProcessInstalled, Step, "The command updating the list of installed programms has been executed."));
                 }
                 List<Service> serviceList = repo.GetBackupLikeServForPC(compID);
-                Dictionary<int, string> CbbPathDictWithServiceID = new Dictionary<int, string>();
+                Dictionary<int, string> cbbFolderByCommandID = new Dictionary<int, string>();
                 foreach (Service service in serviceList)
                 {
                     // Keys are the command IDs returned by the host, values are the service's
                     // folder with "cbb.exe" removed. Quotes are stripped from the path before it
                     // is quoted again for cmd.exe.
-                    CbbPathDictWithServiceID.Add(objHost.SendCommand(compID, 2, "cmd.exe!!!/c \"" + service.CbbPath.Replace("\"", "") + "\" version -detailed"), service.CbbPath.Replace(@"cbb.exe", ""));
+                    cbbFolderByCommandID.Add(objHost.SendCommand(compID, 2, "cmd.exe!!!/c \"" + service.CbbPath.Replace("\"", "") + "\" version -detailed"), service.CbbPath.Replace(@"cbb.exe", ""));
                 }
                 Step = 4;
                 SetPluginState(new PluginState(compID, StateOfPlugin.ProcessInstalled, Step, "The command fetching the list of installed build has been sent."));
@@ -69,11 +69,11 @@ namespace CysaVex.Workers
                 List<buildTypes> installedInfo = new List<buildTypes>();
                 // Counts down once per finished command; a finished command is not read again, so
                 // the loop ends when the last service has answered.
-                int decCounter = CbbPathDictWithServiceID.Count;
+                int unfinishedCount = cbbFolderByCommandID.Count;
                 HashSet<int> finishedCommands = new HashSet<int>();
-                while (decCounter != 0 && !token.IsCancellationRequested)
+                while (unfinishedCount != 0 && !token.IsCancellationRequested)
                 {
-                    foreach (KeyValuePair<int, string> pair in CbbPathDictWithServiceID)
+                    foreach (KeyValuePair<int, string> pair in cbbFolderByCommandID)
                     {
                         if (finishedCommands.Contains(pair.Key)) continue;
                         CommandInfo comInfo = repo.GetCommandStatusAndOutPut(pair.Key);
@@ -82,7 +82,7 @@ namespace CysaVex.Workers
                             if (comInfo.Status == CommandStatus.Success || comInfo.Status == CommandStatus.Error)
                             {
                                 finishedCommands.Add(pair.Key);
-                                --decCounter;
+                                --unfinishedCount;
                                 // Output of a failed command is discarded so it is recorded as
                                 // "Unknown" rather than parsed.
                                 if (comInfo.Status == CommandStatus.Error) comInfo.Output = null;
@@ -108,7 +108,7 @@ namespace CysaVex.Workers
                     if (repo.SetBuildForComputer(compID, informationFromCB))
                         SetPluginState(new PluginState(compID, StateOfPlugin.AfterRegisteringGetFromDBInstalledBuilds, Step, "The list of installed build has been fetched."));
                     else
-                        SetPluginState(new PluginState(compID, StateOfPlugin.ProcessInstalled, Step, __error: "Cannot write data to database! Please try again later."));
+                        SetPluginState(new PluginState(compID, StateOfPlugin.ProcessInstalled, Step, error: "Cannot write data to database! Please try again later."));
                 }
                 else
                 {
@@ -116,11 +116,11 @@ namespace CysaVex.Workers
                     // to fetching the available builds.
                     buildTypes bT = new buildTypes(buildTypes.buildTypeEnum.novalue);
                     if (repo.SetBuildForComputer(compID, bT)) { SetPluginState(new PluginState(compID, StateOfPlugin.ProcessGetAvailableBuilds, 0, "Connecting to server...")); }
-                    else SetPluginState(new PluginState(compID, StateOfPlugin.ProcessInstalled, Step, __error: "Cannot write data to database! Please try again later."));
+                    else SetPluginState(new PluginState(compID, StateOfPlugin.ProcessInstalled, Step, error: "Cannot write data to database! Please try again later."));
                 }
 
             }
-            catch (Exception exp) { SetPluginState(new PluginState(compID, StateOfPlugin.ProcessInstalled, Step, __error: exp.Message)); }
+            catch (Exception exp) { SetPluginState(new PluginState(compID, StateOfPlugin.ProcessInstalled, Step, error: exp.Message)); }
         }
         /// <summary>
         /// Expects at least five output lines with blank lines dropped: line 1 is the version, line

@@ -68,7 +68,7 @@ namespace CysaVex.Workers
                             // Code 2 is treated as code 0, so these rows sort together with
                             // ordinary rows by date and stay ahead of code 1 and code 3 rows.
                             foreach (ScriptResult scriptResult in scriptResults.Where(x => x.Code == 2)) scriptResult.Code = 0;
-                            List<ScriptResult> sortedScriptResults = scriptResults.OrderBy(x => x.Code).ThenBy(y => y.HistroryDate).ToList();
+                            List<ScriptResult> sortedScriptResults = scriptResults.OrderBy(x => x.Code).ThenBy(y => y.HistoryDate).ToList();
                             for (int i = numSavedLogsFromDB; i < sortedScriptResults.Count; i++)
                             {
                                 // Code 1 ends the run with a failure and code 3 with success. Both
@@ -76,7 +76,7 @@ namespace CysaVex.Workers
                                 if (sortedScriptResults[i].Code == 1)
                                 {
                                     Step = 9;
-                                    this.SetPluginStateAndLog(Step, null, "The script for downloading and installing has failed at" + sortedScriptResults[i].HistroryDate + ".", LogCode.ErrorEnd);
+                                    this.SetPluginStateAndLog(Step, null, "The script for downloading and installing has failed at" + sortedScriptResults[i].HistoryDate + ".", LogCode.ErrorEnd);
                                     return;
                                 }
                                 else if (sortedScriptResults[i].Code == 3)
@@ -196,9 +196,9 @@ namespace CysaVex.Workers
                 OperationType = StateOfPlugin.ProcessInstall,
                 OperCode = logCode
             });
-            string __stateParams = string.Format("buildEdition={0} version={1} startedTime={2} operID={3}",
+            string stateParams = string.Format("buildEdition={0} version={1} startedTime={2} operID={3}",
             (int)this.buildType.innerType, this.buildType.Version, this.startedTime, operID.ToString());
-            this.pluginState.SetFields(StateOfPlugin.ProcessInstall, step, status, error, __stateParams);
+            this.pluginState.SetFields(StateOfPlugin.ProcessInstall, step, status, error, stateParams);
             repo.SetPluginState(this.pluginState);
         }
     }

@@ -18,14 +18,14 @@ namespace CysaVex.Workers
         protected int compID;
 
         public event EventHandler<ReadingStateEventArgs> WorkerDone;
-        public WorkerReader(int compID, Repository repo, int _lastStep, StateOfPlugin stateOfPlugin)
+        public WorkerReader(int compID, Repository repo, int lastStep, StateOfPlugin stateOfPlugin)
         {
             this.compID = compID;
             // Starts at step 0, so the first stored state that differs from this one is always
             // reported.
             this.pluginState = new PluginState { step = 0, state = stateOfPlugin };
             this.repo = repo;
-            this.lastStep = _lastStep;
+            this.lastStep = lastStep;
             this.initialStateOfPlugin = stateOfPlugin;
         }
         public virtual void StartWork(CancellationToken ct)
@@ -34,11 +34,11 @@ namespace CysaVex.Workers
             {
                 while (pluginState.step < lastStep && pluginState.state == this.initialStateOfPlugin && !ct.IsCancellationRequested)
                 {
-                    PluginState _pluginState = repo.GetPluginState(compID);
-                    if (_pluginState != null)
-                        if (_pluginState != pluginState)
+                    PluginState newPluginState = repo.GetPluginState(compID);
+                    if (newPluginState != null)
+                        if (newPluginState != pluginState)
                         {
-                            pluginState = _pluginState;
+                            pluginState = newPluginState;
                             this.OnWorkerDone(new ReadingStateEventArgs(pluginState, lastStep, initialStateOfPlugin));
                         }
                     Thread.Sleep(10);
