@@ -17,8 +17,8 @@ namespace CysaVex.ADD_Tabs
         {
             this.lblMain = new System.Windows.Forms.Label();
             this.btnOk = new System.Windows.Forms.Button();
-            this.listView = new System.Windows.Forms.DataGridView();
-            ((System.ComponentModel.ISupportInitialize)(this.listView)).BeginInit();
+            this.gridLogs = new System.Windows.Forms.DataGridView();
+            ((System.ComponentModel.ISupportInitialize)(this.gridLogs)).BeginInit();
             this.SuspendLayout();
             // 
             // lblMain
@@ -41,23 +41,23 @@ namespace CysaVex.ADD_Tabs
             this.btnOk.Text = "Ok";
             this.btnOk.UseVisualStyleBackColor = true;
             // 
-            // listView
+            // gridLogs
             // 
-            this.listView.BackgroundColor = System.Drawing.SystemColors.Window;
-            this.listView.ColumnHeadersHeightSizeMode = System.Windows.Forms.DataGridViewColumnHeadersHeightSizeMode.AutoSize;
-            this.listView.Location = new System.Drawing.Point(23, 64);
-            this.listView.Name = "listView";
-            this.listView.RowHeadersVisible = false;
-            this.listView.SelectionMode = System.Windows.Forms.DataGridViewSelectionMode.FullRowSelect;
-            this.listView.Size = new System.Drawing.Size(515, 500);
-            this.listView.TabIndex = 3;
+            this.gridLogs.BackgroundColor = System.Drawing.SystemColors.Window;
+            this.gridLogs.ColumnHeadersHeightSizeMode = System.Windows.Forms.DataGridViewColumnHeadersHeightSizeMode.AutoSize;
+            this.gridLogs.Location = new System.Drawing.Point(23, 64);
+            this.gridLogs.Name = "gridLogs";
+            this.gridLogs.RowHeadersVisible = false;
+            this.gridLogs.SelectionMode = System.Windows.Forms.DataGridViewSelectionMode.FullRowSelect;
+            this.gridLogs.Size = new System.Drawing.Size(515, 500);
+            this.gridLogs.TabIndex = 3;
             // 
             // LogsDialog
             // 
             this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
             this.ClientSize = new System.Drawing.Size(562, 611);
-            this.Controls.Add(this.listView);
+            this.Controls.Add(this.gridLogs);
             this.Controls.Add(this.btnOk);
             this.Controls.Add(this.lblMain);
             this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedDialog;
@@ -66,13 +66,13 @@ namespace CysaVex.ADD_Tabs
             this.Name = "LogsDialog";
             this.ShowIcon = false;
             this.Text = "Logs";
-            ((System.ComponentModel.ISupportInitialize)(this.listView)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.gridLogs)).EndInit();
             this.ResumeLayout(false);
             this.PerformLayout();
         }
 
         private System.Windows.Forms.Label lblMain;
         private System.Windows.Forms.Button btnOk;
-        private System.Windows.Forms.DataGridView listView;
+        private System.Windows.Forms.DataGridView gridLogs;
     }
 }

@@ -30,19 +30,19 @@ namespace CysaVex.ADD_Tabs
                 // Num is 1-based, so the fifth log (i = 4) shows as 5.
                 list.Add(new { Num = i + 1, Message = logs[i].Message, Log_type = logs[i].OperCode.ToString(), Date = logs[i].HistoryDate.ToMySqlString() });
             }
-            listView.DataSource = list.ToDataTable();
-            listView.DefaultCellStyle.WrapMode = DataGridViewTriState.True;
-            listView.AutoSizeRowsMode = DataGridViewAutoSizeRowsMode.AllCells;
-            listView.AllowUserToAddRows = false;
+            gridLogs.DataSource = list.ToDataTable();
+            gridLogs.DefaultCellStyle.WrapMode = DataGridViewTriState.True;
+            gridLogs.AutoSizeRowsMode = DataGridViewAutoSizeRowsMode.AllCells;
+            gridLogs.AllowUserToAddRows = false;
             // Column indexes follow the anonymous property order: Num, Message, Log_type, Date.
-            listView.Columns[0].Width = 20;
-            listView.Columns[0].HeaderText = "#";
-            listView.Columns[1].Width = 300;
-            listView.Columns[1].HeaderText = "Message";
-            listView.Columns[2].Width = 80;
-            listView.Columns[2].HeaderText = "Log type";
-            listView.Columns[3].Width = 120;
-            listView.Columns[3].HeaderText = "Time";
+            gridLogs.Columns[0].Width = 20;
+            gridLogs.Columns[0].HeaderText = "#";
+            gridLogs.Columns[1].Width = 300;
+            gridLogs.Columns[1].HeaderText = "Message";
+            gridLogs.Columns[2].Width = 80;
+            gridLogs.Columns[2].HeaderText = "Log type";
+            gridLogs.Columns[3].Width = 120;
+            gridLogs.Columns[3].HeaderText = "Time";
 
         }
     }

@@ -30,8 +30,8 @@ namespace CysaVex.ADD_Tabs
             this.cmbUsers = new System.Windows.Forms.ComboBox();
             this.cmbBuilds = new System.Windows.Forms.ComboBox();
             this.txtClientPass = new System.Windows.Forms.TextBox();
-            this.label5 = new System.Windows.Forms.Label();
-            this.label6 = new System.Windows.Forms.Label();
+            this.lblName = new System.Windows.Forms.Label();
+            this.lblMainInfo = new System.Windows.Forms.Label();
             this.checkBoxSpecifyUser = new System.Windows.Forms.CheckBox();
             this.lblBuilds = new System.Windows.Forms.Label();
             this.btnTryAgain = new System.Windows.Forms.Button();
@@ -96,25 +96,25 @@ namespace CysaVex.ADD_Tabs
             this.txtClientPass.TabIndex = 24;
             this.txtClientPass.UseSystemPasswordChar = true;
             // 
-            // label5
+            // lblName
             // 
-            this.label5.AutoSize = true;
-            this.label5.Font = new System.Drawing.Font("Microsoft Sans Serif", 12F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
-            this.label5.Location = new System.Drawing.Point(9, 11);
-            this.label5.Name = "label5";
-            this.label5.Size = new System.Drawing.Size(219, 20);
-            this.label5.TabIndex = 22;
-            this.label5.Text = "Backup Agent Information";
+            this.lblName.AutoSize = true;
+            this.lblName.Font = new System.Drawing.Font("Microsoft Sans Serif", 12F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            this.lblName.Location = new System.Drawing.Point(9, 11);
+            this.lblName.Name = "lblName";
+            this.lblName.Size = new System.Drawing.Size(219, 20);
+            this.lblName.TabIndex = 22;
+            this.lblName.Text = "Backup Agent Information";
             // 
-            // label6
+            // lblMainInfo
             // 
-            this.label6.AutoSize = true;
-            this.label6.Font = new System.Drawing.Font("Microsoft Sans Serif", 9.75F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
-            this.label6.Location = new System.Drawing.Point(11, 41);
-            this.label6.Name = "label6";
-            this.label6.Size = new System.Drawing.Size(178, 16);
-            this.label6.TabIndex = 21;
-            this.label6.Text = "Backup agent is not installed";
+            this.lblMainInfo.AutoSize = true;
+            this.lblMainInfo.Font = new System.Drawing.Font("Microsoft Sans Serif", 9.75F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            this.lblMainInfo.Location = new System.Drawing.Point(11, 41);
+            this.lblMainInfo.Name = "lblMainInfo";
+            this.lblMainInfo.Size = new System.Drawing.Size(178, 16);
+            this.lblMainInfo.TabIndex = 21;
+            this.lblMainInfo.Text = "Backup agent is not installed";
             // 
             // checkBoxSpecifyUser
             // 
@@ -198,8 +198,8 @@ namespace CysaVex.ADD_Tabs
             this.Controls.Add(this.lblClientLogin);
             this.Controls.Add(this.cmbUsers);
             this.Controls.Add(this.cmbBuilds);
-            this.Controls.Add(this.label5);
-            this.Controls.Add(this.label6);
+            this.Controls.Add(this.lblName);
+            this.Controls.Add(this.lblMainInfo);
             this.Controls.Add(this.checkBoxSpecifyUser);
             this.Controls.Add(this.lblBuilds);
             this.Name = "uc_Install";
@@ -217,8 +217,8 @@ namespace CysaVex.ADD_Tabs
         public System.Windows.Forms.ComboBox cmbUsers;
         public System.Windows.Forms.ComboBox cmbBuilds;
         public System.Windows.Forms.TextBox txtClientPass;
-        public System.Windows.Forms.Label label5;
-        public System.Windows.Forms.Label label6;
+        public System.Windows.Forms.Label lblName;
+        public System.Windows.Forms.Label lblMainInfo;
         public System.Windows.Forms.CheckBox checkBoxSpecifyUser;
         public System.Windows.Forms.Label lblBuilds;
         private System.Windows.Forms.Button btnTryAgain;

@@ -51,7 +51,7 @@ namespace CysaVex.ADD_Tabs
             }
             catch (Exception ex)
             {
-                label5.Text = "Exception: " + ex.Message;
+                lblName.Text = "Exception: " + ex.Message;
             }
         }
 
@@ -172,7 +172,7 @@ namespace CysaVex.ADD_Tabs
                 }
                 catch (Exception ex)
                 {
-                    label5.Text = "Exception: " + ex.Message;
+                    lblName.Text = "Exception: " + ex.Message;
                 }
             }
             else

@@ -24,22 +24,22 @@ namespace CysaVex.ADD_Tabs
 
         private void InitializeComponent()
         {
-            this.button1 = new System.Windows.Forms.Button();
+            this.btnUpdate = new System.Windows.Forms.Button();
             this.lblInstalledVersion = new System.Windows.Forms.Label();
             this.lblInstalledEdition = new System.Windows.Forms.Label();
-            this.label14 = new System.Windows.Forms.Label();
+            this.lblName = new System.Windows.Forms.Label();
             this.btnUninstall = new System.Windows.Forms.Button();
             this.SuspendLayout();
             // 
-            // button1
+            // btnUpdate
             // 
-            this.button1.Location = new System.Drawing.Point(195, 134);
-            this.button1.Name = "button1";
-            this.button1.Size = new System.Drawing.Size(89, 25);
-            this.button1.TabIndex = 22;
-            this.button1.Text = "Update";
-            this.button1.UseVisualStyleBackColor = true;
-            this.button1.Visible = false;
+            this.btnUpdate.Location = new System.Drawing.Point(195, 134);
+            this.btnUpdate.Name = "btnUpdate";
+            this.btnUpdate.Size = new System.Drawing.Size(89, 25);
+            this.btnUpdate.TabIndex = 22;
+            this.btnUpdate.Text = "Update";
+            this.btnUpdate.UseVisualStyleBackColor = true;
+            this.btnUpdate.Visible = false;
             // 
             // lblInstalledVersion
             // 
@@ -59,15 +59,15 @@ namespace CysaVex.ADD_Tabs
             this.lblInstalledEdition.TabIndex = 21;
             this.lblInstalledEdition.Text = "Installed build:";
             // 
-            // label14
+            // lblName
             // 
-            this.label14.AutoSize = true;
-            this.label14.Font = new System.Drawing.Font("Microsoft Sans Serif", 12F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
-            this.label14.Location = new System.Drawing.Point(9, 11);
-            this.label14.Name = "label14";
-            this.label14.Size = new System.Drawing.Size(219, 20);
-            this.label14.TabIndex = 18;
-            this.label14.Text = "Backup Agent Information";
+            this.lblName.AutoSize = true;
+            this.lblName.Font = new System.Drawing.Font("Microsoft Sans Serif", 12F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            this.lblName.Location = new System.Drawing.Point(9, 11);
+            this.lblName.Name = "lblName";
+            this.lblName.Size = new System.Drawing.Size(219, 20);
+            this.lblName.TabIndex = 18;
+            this.lblName.Text = "Backup Agent Information";
             // 
             // btnUninstall
             // 
@@ -84,10 +84,10 @@ namespace CysaVex.ADD_Tabs
             // 
             this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
-            this.Controls.Add(this.button1);
+            this.Controls.Add(this.btnUpdate);
             this.Controls.Add(this.lblInstalledVersion);
             this.Controls.Add(this.lblInstalledEdition);
-            this.Controls.Add(this.label14);
+            this.Controls.Add(this.lblName);
             this.Controls.Add(this.btnUninstall);
             this.Name = "uc_Installed";
             this.Size = new System.Drawing.Size(550, 350);
@@ -98,10 +98,10 @@ namespace CysaVex.ADD_Tabs
 
         #endregion
 
-        public System.Windows.Forms.Button button1;
+        public System.Windows.Forms.Button btnUpdate;
         public System.Windows.Forms.Label lblInstalledVersion;
         public System.Windows.Forms.Label lblInstalledEdition;
-        public System.Windows.Forms.Label label14;
+        public System.Windows.Forms.Label lblName;
         public System.Windows.Forms.Button btnUninstall;
     }
 }

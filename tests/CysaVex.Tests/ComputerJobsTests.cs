@@ -186,7 +186,7 @@ namespace CysaVex.Tests
                     Ui.Run(() => install.checkBoxSpecifyUser.Checked = true);
                     Ui.WaitFor(() => install.cmbUsers.Text == "Cannot connect to the server.", "the users' error");
                     Ui.Run(() => install.btnDownload.PerformClick());
-                    Assert.StartsWith("Exception: ", Ui.Run(() => install.label5.Text));
+                    Assert.StartsWith("Exception: ", Ui.Run(() => install.lblName.Text));
                     Assert.Equal("0", session.Db.Host.GetSQL("SELECT COUNT(*) FROM scheduledscripts"));
                 }
                 finally { ServiceStandIn.Start(); }
@@ -229,7 +229,7 @@ namespace CysaVex.Tests
                 Ui.Post(() => progress.btnLogs.PerformClick());
                 LogsDialog logs = null;
                 Ui.WaitFor(() => (logs = Application.OpenForms.OfType<LogsDialog>().FirstOrDefault()) != null, "the logs");
-                Assert.Equal(8, Ui.Run(() => ((DataGridView)logs.Controls.Find("listView", true)[0]).Rows.Count));
+                Assert.Equal(8, Ui.Run(() => ((DataGridView)logs.Controls.Find("gridLogs", true)[0]).Rows.Count));
                 Ui.Run(() => logs.Close());
 
                 Ui.Run(() => progress.btnContinue.PerformClick());
