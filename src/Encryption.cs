@@ -13,15 +13,13 @@ namespace CysaVex
 
         public static string Encrypt(string plainText)
         {
-            var result = Encrypt(plainText, encryptionKey);
-            return result;
+            return Encrypt(plainText, encryptionKey);
         }
 
         public static string Decrypt(string cipherText)
         {
             if (string.IsNullOrEmpty(cipherText)) return string.Empty;
-            var result = Decrypt(cipherText, encryptionKey);
-            return result;
+            return Decrypt(cipherText, encryptionKey);
         }
 
         static string Encrypt(string data, string password)
@@ -57,21 +55,16 @@ namespace CysaVex
         {
             var ms = new MemoryStream(data);
             var alg = Aes.Create();
-            var key = new PasswordDeriveBytes(password, null);
-            var iv = new byte[16];
+            alg.IV = new byte[16];
+            alg.Key = new PasswordDeriveBytes(password, null).GetBytes(16);
 
-            alg.IV = iv;
-            alg.Key = key.GetBytes(16);
-
-            CryptoStream cs = new CryptoStream(ms, alg.CreateDecryptor(), CryptoStreamMode.Read);
-            return cs;
+            return new CryptoStream(ms, alg.CreateDecryptor(), CryptoStreamMode.Read);
         }
 
         public static string EncryptToStringByteArray(string password)
         {
             var bytes = Encrypt(Encoding.UTF8.GetBytes(password), encryptionKey);
-            var stringBytes = BitConverter.ToString(bytes).Replace("-", "");
-            return stringBytes;
+            return BitConverter.ToString(bytes).Replace("-", "");
         }
     }
 }

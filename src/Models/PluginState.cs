@@ -43,9 +43,9 @@ namespace CysaVex.Models
         /// </summary>
         public override bool Equals(object obj)
         {
-            if (!(obj is PluginState)) return false;
-            return ((PluginState) obj).error == error && ((PluginState) obj).state == state &&
-                   ((PluginState) obj).step == step && ((PluginState) obj).status == status;
+            if (!(obj is PluginState other)) return false;
+            return other.error == error && other.state == state &&
+                   other.step == step && other.status == status;
         }
 
         public override int GetHashCode()

@@ -36,7 +36,7 @@ namespace CysaVex.Workers
                     return;
                 }
                 SetPluginState(new PluginState(compID, StateOfPlugin.ProcessGetUsers, Step, "The list of users has been fetched from the server.", null, null));
-                repo.SetAvailableUsers(users.ToList<User>());
+                repo.SetAvailableUsers(users.ToList());
 
                 ++Step;
                 SetPluginState(new PluginState(compID, StateOfPlugin.UsersGot, Step, "The list of users has been saved to the database!", null, null));

@@ -188,16 +188,15 @@ namespace CysaVex.Workers
         /// </summary>
         private void SetPluginStateAndLog(int step, string status, string error, LogCode logCode)
         {
-            string _message = status != null ? status : error;
             int operID = repo.SetLog(new Log
             {
                 CompID = compID,
-                Message = _message,
+                Message = status != null ? status : error,
                 OperationType = StateOfPlugin.ProcessInstall,
                 OperCode = logCode
             });
             string stateParams = string.Format("buildEdition={0} version={1} startedTime={2} operID={3}",
-            (int)this.buildType.innerType, this.buildType.Version, this.startedTime, operID.ToString());
+            (int)this.buildType.innerType, this.buildType.Version, this.startedTime, operID);
             this.pluginState.SetFields(StateOfPlugin.ProcessInstall, step, status, error, stateParams);
             repo.SetPluginState(this.pluginState);
         }

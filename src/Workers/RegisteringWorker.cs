@@ -13,13 +13,11 @@ namespace CysaVex.Workers
         private string ApiLogin;
         private string ApiPassword;
         private int Step;
-        private int CompID;
         public RegisteringWorker(string apiLogin, string apiPassword, int compID, Repository repo, MBSClient client, bool isGeneral = false) :
             base(compID, repo, client: client, isGeneral: isGeneral)
         {
             this.ApiLogin = apiLogin;
             this.ApiPassword = apiPassword;
-            this.CompID = compID;
         }
         public override void StartWork()
         {
@@ -29,25 +27,25 @@ namespace CysaVex.Workers
                 {
                     // A failed login always writes the general state, including when a computer
                     // state was already written.
-                    if (!isGeneral) { SetPluginState(new PluginState(CompID, StateOfPlugin.ProcessRegistering, Step, null, "Incorrect login or password!")); }
+                    if (!isGeneral) { SetPluginState(new PluginState(compID, StateOfPlugin.ProcessRegistering, Step, null, "Incorrect login or password!")); }
                     SetGeneralPluginState(new GeneralPluginState(GeneralStateOfPlugin.ProcessRegistering, Step, null, "Incorrect login or password!"));
                     return;
                 }
                 // Step goes up after each stage, so the number reported tells how far registration
                 // got before it stopped.
                 Step++;
-                if (!isGeneral) { SetPluginState(new PluginState(CompID, StateOfPlugin.ProcessRegistering, Step, "Connected to the server.")); }
+                if (!isGeneral) { SetPluginState(new PluginState(compID, StateOfPlugin.ProcessRegistering, Step, "Connected to the server.")); }
                 else SetGeneralPluginState(new GeneralPluginState(GeneralStateOfPlugin.ProcessRegistering, Step, "Connected to the server."));
                 
                 OwnerInfo ownInfo = client.getProductInfo();
                 Step++;
                 if (ownInfo == null)
                 {
-                    if (!isGeneral) { SetPluginState(new PluginState(CompID, StateOfPlugin.ProcessRegistering, Step, null, "Problem on the server. Please try registration later.")); }
+                    if (!isGeneral) { SetPluginState(new PluginState(compID, StateOfPlugin.ProcessRegistering, Step, null, "Problem on the server. Please try registration later.")); }
                     else { SetGeneralPluginState(new GeneralPluginState(GeneralStateOfPlugin.ProcessRegistering, Step, null, "Problem on the server. Please try registration later.")); }
                     return;
                 }
-                if (!isGeneral) { SetPluginState(new PluginState(CompID, StateOfPlugin.ProcessRegistering, Step, "The owner's info has been received.")); }
+                if (!isGeneral) { SetPluginState(new PluginState(compID, StateOfPlugin.ProcessRegistering, Step, "The owner's info has been received.")); }
                 else { SetGeneralPluginState(new GeneralPluginState(GeneralStateOfPlugin.ProcessRegistering, Step, "The owner's info has been received.")); }
                 
                 // The credentials are saved together with the owner's info so they can be used
@@ -56,12 +54,12 @@ namespace CysaVex.Workers
                 ownInfo.Password = this.ApiPassword;
                 repo.InsertOwnerInfo(ownInfo);
                 Step++;
-                if (!isGeneral) { SetPluginState(new PluginState(CompID, StateOfPlugin.AfterRegisteringGetFullInstalledBuilds, Step, "Registration is completed.")); }
+                if (!isGeneral) { SetPluginState(new PluginState(compID, StateOfPlugin.AfterRegisteringGetFullInstalledBuilds, Step, "Registration is completed.")); }
                 else { SetGeneralPluginState(new GeneralPluginState(GeneralStateOfPlugin.Registered, Step, "Registration is completed.")); }
             }
             catch (Exception exp)
             {
-                if (!isGeneral) { SetPluginState(new PluginState(CompID, StateOfPlugin.ProcessRegistering, Step, (string)null, exp.Message)); }
+                if (!isGeneral) { SetPluginState(new PluginState(compID, StateOfPlugin.ProcessRegistering, Step, null, exp.Message)); }
                 else { SetGeneralPluginState(new GeneralPluginState(GeneralStateOfPlugin.ProcessRegistering, Step, null, exp.Message)); }
             }
         }
