@@ -617,8 +617,9 @@ namespace CysaVex.ADD_Tabs
         {
        
             // This is a one-shot timer: the first call comes after 60000 ms (60 s), and a period
-            // of -1 means it never repeats. Its callback runs on a thread-pool thread, so the view
-            // is updated on the UI thread. A timer left from an earlier fetch is stopped first.
+            // of Timeout.Infinite means it never repeats. Its callback runs on a thread-pool
+            // thread, so the view is updated on the UI thread. A timer left from an earlier fetch
+            // is stopped first.
             timerForGettingBuildWorker?.Dispose();
             timerForGettingBuildWorker = new System.Threading.Timer(
                 (o) =>
@@ -629,7 +630,7 @@ namespace CysaVex.ADD_Tabs
                     if (_plugin_state.state != StateOfPlugin.ProcessGetAvailableBuilds) return;
                     PluginState = new PluginState(mComputerID, StateOfPlugin.ProcessGetAvailableBuilds, _plugin_state.step, null, "Server is not available.", null);
                     BeginInvoke(new MethodInvoker(() => uc_processFetchAvailableBuilds.setState(PluginState)));
-                }, null, 60000, -1);
+                }, null, 60000, Timeout.Infinite);
 
             gettingBuildsWorker = new GettingBuildsWorker(mComputerID, client,ownerInfo, repo);
             // This worker is started without a token, so Cancel does not stop it.

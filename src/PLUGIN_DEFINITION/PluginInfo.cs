@@ -38,7 +38,7 @@ namespace CysaVex.PLUGIN_DEFINITION
 
         public int Version
         {
-            get { return 1; }
+            get { return Globals.mVersion; }
         }
 
         public bool Install(IControlCenter host)
