@@ -10,7 +10,7 @@ using Xunit;
 
 namespace CysaVex.Tests
 {
-    /// <summary>Jobs 5-10 on the computer page, with the agent's part played by rows in the host's tables.</summary>
+    /// <summary>The jobs of the computer page, with the agent's part played by rows in the host's tables.</summary>
     public class ComputerJobsTests
     {
         private static uc_Install OpenToInstallView(HostSession session)

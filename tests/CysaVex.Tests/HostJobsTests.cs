@@ -9,7 +9,7 @@ using Xunit;
 
 namespace CysaVex.Tests
 {
-    /// <summary>Jobs 1-4: the host stand-in loads the plug-in as the host does.</summary>
+    /// <summary>The host stand-in loads the plug-in as the host does.</summary>
     public class HostJobsTests
     {
         private const int PluginTables = 7;
